@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using HindiDevTyper.UI;
-using HindiDevTyper.Processing;
 
 namespace HindiDevTyper
 {

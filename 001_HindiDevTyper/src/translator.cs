@@ -3,16 +3,6 @@ using System.Windows.Forms;
 
 namespace HindiDevTyper
 {
-    public enum OutputMode
-    {
-        /// <summary>
-        /// DevLys010 is 1 and Unicode is 0, so default(OutputMode) is Unicode even though the
-        /// starting mode is DevLys010.
-        /// </summary>
-        DevLys010 = 1,
-        Unicode = 0
-    }
-
     public static class AppConfig
     {
         public static OutputMode CurrentMode { get; private set; } = OutputMode.DevLys010;
@@ -40,7 +30,7 @@ namespace HindiDevTyper
         public static void ToggleMode()
         {
             // Toggle between Unicode and Legacy/KrutiDev
-            SetMode(CurrentMode == OutputMode.DevLys010 ? OutputMode.Unicode : OutputMode.DevLys010);
+            SetMode(CurrentMode == OutputMode.DevLys010 ? OutputMode.MangalUnicode : OutputMode.DevLys010);
         }
 
         public static void SetEngineStatus(bool enabled)

@@ -151,7 +151,7 @@ Instagram: https://instagram.com/cyber.quaretia";
             this.Controls.Add(btnClose);
         }
 
-        private Button CreateButton(string text, Point loc, Size size)
+        internal static Button CreateButton(string text, Point loc, Size size)
         {
             Button btn = new Button();
             btn.Text = text;

@@ -39,6 +39,18 @@ namespace HindiDevTyper.UI
         public QuickTypeForm()
         {
             InitializeComponent();
+            this.FormClosing += HideOnUserClose;
+        }
+
+        /// <summary>
+        /// A user's close hides the form instead, so that it can be shown again; Application.Exit
+        /// still closes it.
+        /// </summary>
+        internal static void HideOnUserClose(object sender, FormClosingEventArgs e)
+        {
+            if (e.CloseReason != CloseReason.UserClosing) return;
+            e.Cancel = true;
+            ((Form)sender).Hide();
         }
 
         /// <summary>
