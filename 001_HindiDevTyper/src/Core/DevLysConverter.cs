@@ -60,9 +60,9 @@ namespace HindiDevTyper.Core
         {
             // Letters with a nukta built in (क़, ड़, ...) are split into letter and nukta.
             string s = Regex.Replace(text, "[\u0958-\u095F]", m => m.Value.Normalize(NormalizationForm.FormD));
-            // DevLys writes the short-i matra before its consonant or conjunct, reph included.
+            // DevLys writes the short-i matra before its consonant or conjunct, reph included,
+            // and the reph after the consonants and matras of its syllable.
             s = Regex.Replace(s, "(" + Cluster + ")ि", "ि$1");
-            // and the reph after its syllable's consonants and matras.
             s = Regex.Replace(s, "(?<!्)र्(" + Cluster + ")([ा-ौ]*)", "$1$2" + Reph);
             return Map(s, ToDevLys, true);
         }

@@ -28,7 +28,7 @@ namespace HindiDevTyper.UI
         private void InitializeComponent()
         {
             this.Text = "KeertiLipi ✦";
-            this.Size = new Size(360, 84);
+            this.Size = new Size(360, 72);
             this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             this.TopMost = true;
             this.ShowInTaskbar = false;
