@@ -28,6 +28,10 @@ namespace Tests
             Assert.Equal("ueLrs", KeyboardHook.ToHindi("namaste"));
             AppConfig.SetMode(OutputMode.MangalUnicode);
             Assert.Equal("नमस्ते", KeyboardHook.ToHindi("namaste"));
+            // Offline, a long vowel after a consonant becomes its matra.
+            AppConfig.AllowOnlinePhonetic = false;
+            Assert.Equal("भाई नौ दूर", string.Join(" ", KeyboardHook.ToHindi("bhaai"), KeyboardHook.ToHindi("naau"), KeyboardHook.ToHindi("dooor")));
+            AppConfig.AllowOnlinePhonetic = true;
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -29,6 +30,26 @@ namespace Tests
                 Registry.CurrentUser.OpenSubKey(UninstallKey) != null, Directory.Exists(Folder)));
         }
 
+        private static bool _waited;
+
+        /// <summary>
+        /// Answers the uninstaller's boxes as a slow user: Yes to the question, then more than
+        /// cmd's two seconds on the success box (the shortcut is gone by then), noting whether the
+        /// folder is still there, before OK.
+        /// </summary>
+        private static void AnswerSlowly()
+        {
+            Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+            if (box == null) return;
+            if (!File.Exists(Shortcut) && !_waited)
+            {
+                _waited = true;
+                Thread.Sleep(3000);
+                Driver.Note(box.Text + " " + Directory.Exists(Folder));
+            }
+            box.DialogResult = File.Exists(Shortcut) ? DialogResult.Yes : DialogResult.OK;
+        }
+
         [Fact]
         public void NoLeavesEverythingAndYesRemovesItAllWithItsOwnFolder()
         {
@@ -39,7 +60,10 @@ namespace Tests
             // The uninstaller hands the removal of its folder to cmd.exe, which waits for it to exit.
             string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs"));
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            Assert.Equal(new[] { "AldeRen Uninstall", "AldeRen Uninstall" }, Driver.Run(Folder, "AldaVex.exe", DialogResult.Yes));
+            // A user slow to dismiss the success box finds the folder still there.
+            string[] notes = Driver.Run(Folder, "AldaVex.exe", DialogResult.None,
+                () => new System.Windows.Forms.Timer { Interval = 50, Enabled = true }.Tick += (s, e) => AnswerSlowly());
+            Assert.Equal(new[] { "AldeRen Uninstall", "AldeRen Uninstall True" }, notes.Distinct().OrderBy(note => note, StringComparer.Ordinal));
             for (int i = 0; i < 50 && Directory.Exists(Folder); i++) Thread.Sleep(200);
             Assert.Equal(new[] { "False False False False" }, Driver.Run(null, null, DialogResult.None, NoteInstalled));
         }

@@ -17,10 +17,8 @@ namespace HindiDevTyper
                     try
                     {
                         byte[] bytes = Convert.FromBase64String(LogoBase64);
-                        using (MemoryStream ms = new MemoryStream(bytes))
-                        {
-                            _logoImage = Image.FromStream(ms);
-                        }
+                        // GDI+ reads from the stream for the image's lifetime, so it is left open.
+                        _logoImage = Image.FromStream(new MemoryStream(bytes));
                     }
                     catch { }
                 }

@@ -71,12 +71,12 @@ namespace AldaVex
                 ProcessStartInfo info = new ProcessStartInfo("cmd.exe", cmdArgs);
                 info.WindowStyle = ProcessWindowStyle.Hidden;
                 info.CreateNoWindow = true;
-                Process.Start(info);
 
-                // The success message is shown while cmd waits, so the folder is removed only
-                // after the user dismisses it and this process exits.
+                // The success message is shown before cmd starts waiting, so the folder is removed
+                // only after the user dismisses it and this process exits.
                 MessageBox.Show("AldeRen has been successfully uninstalled from your computer.",
                     "AldeRen Uninstall", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Process.Start(info);
             }
             catch (Exception ex)
             {

@@ -194,10 +194,11 @@ namespace HindiDevTyper.Core
                 // by another vowel goes through Match2 and keeps the halant for the matra.
                 case "tra": sb.Append("त्र"); return true;
                 case "gya": sb.Append("ज्ञा"); return true;
-                // Listed before Match2 so "aau" becomes औ rather than "aa" (आ) followed by 'u'.
-                case "aau": sb.Append("औ"); return true;
-                case "aai": sb.Append("आई"); return true;
-                case "ooo": sb.Append("ऊ"); return true;
+                // Listed before Match2 so "aau" becomes औ (ौ after a consonant) rather than "aa"
+                // (आ) followed by 'u'.
+                case "aau": AppendVowel(sb, "औ", "ौ"); return true;
+                case "aai": AppendVowel(sb, "आ", "ा"); sb.Append("ई"); return true;
+                case "ooo": AppendVowel(sb, "ऊ", "ू"); return true;
             }
             return false;
         }

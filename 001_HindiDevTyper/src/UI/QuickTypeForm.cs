@@ -338,10 +338,8 @@ To prevent this:
         }
 
         /// <summary>
-        /// Every button shares this style. The hover colours entered and left here must match the
-        /// BackColor set at creation, or leaving a button leaves it the wrong colour. A caller that
-        /// sets its own BackColor afterwards, such as the type button, reverts to the default
-        /// colour after the first hover.
+        /// Every button shares this style. Leaving a button restores the BackColor it had when the
+        /// mouse entered, so a caller may set its own afterwards, as the type button does.
         /// </summary>
         private Button CreateButton(string text, Point loc, Size size)
         {
@@ -355,8 +353,9 @@ To prevent this:
             btn.ForeColor = Color.White;
             btn.Cursor = Cursors.Hand;
             btn.Font = new Font("Segoe UI", 9.0F, FontStyle.Bold);
-            btn.MouseEnter += (s, e) => btn.BackColor = Color.FromArgb(70, 80, 105);
-            btn.MouseLeave += (s, e) => btn.BackColor = Color.FromArgb(48, 54, 72);
+            Color restColor = btn.BackColor;
+            btn.MouseEnter += (s, e) => { restColor = btn.BackColor; btn.BackColor = Color.FromArgb(70, 80, 105); };
+            btn.MouseLeave += (s, e) => btn.BackColor = restColor;
             return btn;
         }
 
