@@ -1,6 +1,3 @@
-using System.Windows.Forms;
-using HindiDevTyper.UI;
-
 namespace HindiDevTyper
 {
     /// <summary>

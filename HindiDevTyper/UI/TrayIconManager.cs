@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using HindiDevTyper;
 
 namespace HindiDevTyper.UI
 {
@@ -10,14 +9,14 @@ namespace HindiDevTyper.UI
     /// </summary>
     public class TrayIconManager : IDisposable
     {
-        private NotifyIcon _notifyIcon = null!;
-        private ContextMenuStrip _contextMenu = null!;
-        private ToolStripMenuItem _itemEngineActive = null!;
-        private ToolStripMenuItem _itemModeDevlys = null!;
-        private ToolStripMenuItem _itemModeMangal = null!;
-        private ToolStripMenuItem _itemShowFloating = null!;
-        private FloatingHudForm _hudForm = null!;
-        private QuickTypeForm _padForm = null!;
+        private NotifyIcon _notifyIcon;
+        private ContextMenuStrip _contextMenu;
+        private ToolStripMenuItem _itemEngineActive;
+        private ToolStripMenuItem _itemModeDevlys;
+        private ToolStripMenuItem _itemModeMangal;
+        private ToolStripMenuItem _itemShowFloating;
+        private FloatingHudForm _hudForm;
+        private QuickTypeForm _padForm;
 
         public TrayIconManager(FloatingHudForm hudForm, QuickTypeForm padForm)
         {
@@ -29,7 +28,7 @@ namespace HindiDevTyper.UI
             // Any change to mode or engine status, from the menu or from elsewhere, comes back
             // through these events and refreshes the menu and tooltip.
             AppConfig.OnModeChanged += mode => UpdateMenuState();
-            AppConfig.OnEngineStatusChanged += st => UpdateMenuState();
+            AppConfig.OnEngineStatusChanged += enabled => UpdateMenuState();
             // Sets the initial check marks and tooltip from the current config, since no event has
             // fired yet.
             UpdateMenuState();
@@ -228,7 +227,7 @@ namespace HindiDevTyper.UI
             {
                 _notifyIcon.Visible = false;
                 _notifyIcon.Dispose();
-                _notifyIcon = null!;
+                _notifyIcon = null;
             }
         }
     }
