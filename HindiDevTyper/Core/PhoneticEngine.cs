@@ -164,8 +164,7 @@ namespace HindiDevTyper.Core
                 i++;
             }
 
-            string result = sb.ToString();
-            return CleanHalant(result);
+            return CleanHalant(sb.ToString());
         }
 
         private static bool Match4(string s, int i, StringBuilder sb)
